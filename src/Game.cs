@@ -1,0 +1,12 @@
+public class Game
+{
+    public enum ShipSide
+    {
+        Left, Right,
+    }
+
+    public enum Direction
+    {
+        Left, Right,
+    }
+}

@@ -54,10 +54,9 @@ public class Score : MonoBehaviour
         animSeq = DOTween.Sequence();
 
         animSeq.InsertCallback(def.delay, Show);
-        // The ease is set on the sequence returned by Append rather than on the tween.
-        animSeq.Append(transform.DOBlendableMoveBy(move, def.duration)).SetEase(Ease.InSine);
+        animSeq.Append(transform.DOBlendableMoveBy(move, def.duration).SetEase(Ease.InSine));
         // The scale tween also starts at def.delay, so it runs in parallel with the move.
-        animSeq.Insert(def.delay, transform.DOBlendableScaleBy(new Vector3(def.endScale, def.endScale, def.endScale), def.duration)).SetEase(Ease.OutSine);
+        animSeq.Insert(def.delay, transform.DOBlendableScaleBy(new Vector3(def.endScale, def.endScale, def.endScale), def.duration).SetEase(Ease.OutSine));
     }
 
     public void Update()

@@ -18,10 +18,13 @@ namespace DG.Tweening
         internal float duration;
         internal float elapsed;
         internal bool killed;
+        internal Ease ease;
 
         public bool IsPlaying() => !killed && elapsed < duration;
 
         public void Kill() => killed = true;
+
+        internal float Eased(float t) => (float)(ease == Ease.InSine ? 1 - Math.Cos(t * Math.PI / 2) : ease == Ease.OutSine ? Math.Sin(t * Math.PI / 2) : t);
     }
 
     /// <summary>
@@ -35,6 +38,7 @@ namespace DG.Tweening
 
         internal void Goto(float progress)
         {
+            progress = Eased(progress);
             if (progress != done)
             {
                 add(progress - done);
@@ -45,7 +49,6 @@ namespace DG.Tweening
 
     public class Sequence : Tween
     {
-        internal Ease ease;
         readonly List<(float at, Tweener tween)> items = new List<(float, Tweener)>();
 
         public Sequence Append(Tweener t) => Insert(duration, t);
@@ -76,12 +79,7 @@ namespace DG.Tweening
             killed |= elapsed >= duration;
         }
 
-        float Position()
-        {
-            var t = duration > 0 ? elapsed / duration : 1f;
-            var eased = ease == Ease.InSine ? 1 - Math.Cos(t * Math.PI / 2) : ease == Ease.OutSine ? Math.Sin(t * Math.PI / 2) : t;
-            return (float)eased * duration;
-        }
+        float Position() => Eased(duration > 0 ? elapsed / duration : 1f) * duration;
     }
 
     public static class DOTween
@@ -107,10 +105,10 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static Sequence SetEase(this Sequence s, Ease ease)
+        public static T SetEase<T>(this T t, Ease ease) where T : Tween
         {
-            s.ease = ease;
-            return s;
+            t.ease = ease;
+            return t;
         }
     }
 

@@ -18,13 +18,10 @@ namespace DG.Tweening
         internal float duration;
         internal float elapsed;
         internal bool killed;
-        internal Ease ease;
 
         public bool IsPlaying() => !killed && elapsed < duration;
 
         public void Kill() => killed = true;
-
-        internal float Eased(float t) => (float)(ease == Ease.InSine ? 1 - Math.Cos(t * Math.PI / 2) : ease == Ease.OutSine ? Math.Sin(t * Math.PI / 2) : t);
     }
 
     /// <summary>
@@ -34,11 +31,12 @@ namespace DG.Tweening
     public class Tweener : Tween
     {
         internal Action<float> add;
+        internal Ease ease;
         float done;
 
         internal void Goto(float progress)
         {
-            progress = Eased(progress);
+            progress = (float)(ease == Ease.InSine ? 1 - Math.Cos(progress * Math.PI / 2) : ease == Ease.OutSine ? Math.Sin(progress * Math.PI / 2) : progress);
             if (progress != done)
             {
                 add(progress - done);
@@ -69,17 +67,13 @@ namespace DG.Tweening
 
         internal void Advance(float deltaTime)
         {
-            var from = Position();
             elapsed = Math.Min(elapsed + deltaTime, duration);
-            var to = Position();
             foreach (var (at, tween) in items)
             {
-                tween.Goto(tween.duration > 0 ? Math.Clamp((to - at) / tween.duration, 0f, 1f) : to >= at ? 1 : 0);
+                tween.Goto(tween.duration > 0 ? Math.Clamp((elapsed - at) / tween.duration, 0f, 1f) : elapsed >= at ? 1 : 0);
             }
             killed |= elapsed >= duration;
         }
-
-        float Position() => Eased(duration > 0 ? elapsed / duration : 1f) * duration;
     }
 
     public static class DOTween
@@ -105,7 +99,7 @@ namespace DG.Tweening
 
     public static class TweenSettingsExtensions
     {
-        public static T SetEase<T>(this T t, Ease ease) where T : Tween
+        public static Tweener SetEase(this Tweener t, Ease ease)
         {
             t.ease = ease;
             return t;

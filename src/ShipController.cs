@@ -63,7 +63,7 @@ public class ShipController : MonoBehaviour
     public void KillOnArm()
     {
         var rot = transform.position.x < 0 ? Quaternion.identity : Quaternion.Euler(0, 180, 0);
-        var partical = Instantiate(armDeathParticle, transform.position, rot, transform.parent);
+        Instantiate(armDeathParticle, transform.position, rot, transform.parent);
         // Parks the ship far off screen at x = -90 instead of destroying it.
         transform.position = new Vector3(-90, transform.position.y, transform.position.z);
 
@@ -73,7 +73,7 @@ public class ShipController : MonoBehaviour
     public void KillOnBottom()
     {
         var rot = transform.position.x < 0 ? Quaternion.identity : Quaternion.Euler(0, 180, 0);
-        var partical = Instantiate(bottomDeathParticle, transform.position, rot, transform.parent);
+        Instantiate(bottomDeathParticle, transform.position, rot, transform.parent);
         transform.position = new Vector3(-90, transform.position.y, transform.position.z);
 
         SoundManager.Instance.PlaySfx(SoundManager.Instance.die);
@@ -82,7 +82,7 @@ public class ShipController : MonoBehaviour
     public void KillOnLine (Game.ShipSide dir)
     {
         var rot = dir == Game.ShipSide.Left ? Quaternion.identity : Quaternion.Euler(0, 180, 0);
-        var partical = Instantiate(deathParticle, transform.position, rot, transform.parent);
+        Instantiate(deathParticle, transform.position, rot, transform.parent);
         transform.position = new Vector3(-90, transform.position.y, transform.position.z);
 
         SoundManager.Instance.PlaySfx(SoundManager.Instance.die);

@@ -13,12 +13,12 @@ public class LineBlinker : MonoBehaviour
         time = GetComponent<Timeline>();
         animator = GetComponent<Animator>();
         
-        var a = animator.GetCurrentAnimatorStateInfo(0);
-        var d = (time.clock.time / a.length);
-        var t = d - Mathf.Floor(d);
+        var state = animator.GetCurrentAnimatorStateInfo(0);
+        var cycles = (time.clock.time / state.length);
+        var phase = cycles - Mathf.Floor(cycles);
         // Starts the current state at the clock's phase so every blinker stays in step, e.g. clock
         // time 7.5 with a 2-second clip gives 3.75 cycles, so it starts at 0.75.
-        animator.Play(a.shortNameHash, 0, t);
+        animator.Play(state.shortNameHash, 0, phase);
     }
     
     public bool OuterIsOn (Game.ShipSide side)
@@ -26,11 +26,11 @@ public class LineBlinker : MonoBehaviour
         // The 0.08 lead reads the phase slightly ahead. The fractional part wraps it into 0 to 1,
         // so the left light counts as on in the first half of the cycle and the right light in the
         // second.
-        var t = animator.GetCurrentAnimatorStateInfo(0).normalizedTime + 0.08f;
-        t = t - Mathf.Floor(t);
+        var phase = animator.GetCurrentAnimatorStateInfo(0).normalizedTime + 0.08f;
+        phase = phase - Mathf.Floor(phase);
 
-        return (side == Game.ShipSide.Left && t < 0.5f) ||
-                (side == Game.ShipSide.Right && t > 0.5f);
+        return (side == Game.ShipSide.Left && phase < 0.5f) ||
+                (side == Game.ShipSide.Right && phase > 0.5f);
     }
 
     /// <summary>

@@ -31,8 +31,8 @@ public class ShipShopItemContainer : MonoBehaviour
         // ship5 shows the no-ads tag in place of a level price.
         if (ssi.id != ShipId.ship5)
         {
-            var stpt = Instantiate(priceTagLevel, priceContainer, false);
-            stpt.SetPrice(ShipManager.Instance.PriceIntFromShipId(ssi.id));
+            var priceTag = Instantiate(priceTagLevel, priceContainer, false);
+            priceTag.SetPrice(ShipManager.Instance.PriceIntFromShipId(ssi.id));
         }
         else
         {

@@ -71,7 +71,7 @@ public class ScoreTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// Probably an animation event, since nothing in the shown code calls it.
+    /// Called by an animation event when the level-up animation ends.
     /// </summary>
     void OnLevelUpAnimationEnd ()
     {
@@ -79,7 +79,7 @@ public class ScoreTarget : MonoBehaviour
     }
 
     /// <summary>
-    /// Probably an animation event that swaps in the new level partway through the animation.
+    /// Called by an animation event that swaps in the new level partway through the animation.
     /// </summary>
     void OnLevelTextChange()
     {

@@ -28,7 +28,7 @@ public class ShipShopController : MonoBehaviour
             itemContainer.init(shipInfo[i]);
 
             // Stacks the items top to bottom, centred around half the count, e.g. with 5 ships the
-            // rows sit at 3, 2, 1, 0 and -1 times offsetY.
+            // rows sit at 2, 1, 0, -1 and -2 times offsetY (Mathf.Round takes 2.5 to 2).
             itemContainer.transform.localPosition =
                 new Vector3(0, (Mathf.Round(count * 0.5f) - i) * offsetY, 0);
 

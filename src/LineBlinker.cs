@@ -14,7 +14,7 @@ public class LineBlinker : MonoBehaviour
         animator = GetComponent<Animator>();
         
         var state = animator.GetCurrentAnimatorStateInfo(0);
-        var cycles = (time.clock.time / state.length);
+        var cycles = time.clock.time / state.length;
         var phase = cycles - Mathf.Floor(cycles);
         // Starts the current state at the clock's phase so every blinker stays in step, e.g. clock
         // time 7.5 with a 2-second clip gives 3.75 cycles, so it starts at 0.75.

@@ -44,7 +44,7 @@ public class Score : MonoBehaviour
         var def = DefForScoreType(type);
 
         text = GetComponentInChildren<TextMesh>();
-        text.text = "" + (score);
+        text.text = "" + score;
 
         // The defs are written for a leftward direction; any other direction mirrors x.
         var offset = dir == Game.Direction.Left ? def.startOffset : FlipX(def.startOffset);

@@ -17,7 +17,7 @@ public class SaveGameManager : MonoBehaviour
 
     const string Ach_ShipPickTag = "achShipPick";
     const string Ach_SpeedLineTag = "achSpeedLine";
-    const string Ach_ShieldCrash = "achShieldCrash";
+    const string Ach_ShieldCrashTag = "achShieldCrash";
 
     void Awake()
     {
@@ -51,7 +51,7 @@ public class SaveGameManager : MonoBehaviour
                 
                 writer.Write(GameManager.Instance.HasPickedOtherShip(), Ach_ShipPickTag);
                 writer.Write(GameManager.Instance.HasBrokenSpeedLine(), Ach_SpeedLineTag);
-                writer.Write(GameManager.Instance.HasSurvivedCrashWithShield(), Ach_ShieldCrash);
+                writer.Write(GameManager.Instance.HasSurvivedCrashWithShield(), Ach_ShieldCrashTag);
 
                 // Adding a tag here needs a matching Load method that uses the same tag string.
                 writer.Write(GameManager.Instance.GetCurrentLevel(), StdModeLevelTag);
@@ -103,7 +103,7 @@ public class SaveGameManager : MonoBehaviour
 
     public LoadResult<bool> LoadShieldCrashAchievement ()
     {
-        return SafeLoad<bool>(Filename, Ach_ShieldCrash);
+        return SafeLoad<bool>(Filename, Ach_ShieldCrashTag);
     }
 
     /// <summary>
